@@ -126,6 +126,7 @@ public struct Vector3(float x, float y, float z)
 public static class Mathf
 {
     public static float Floor(float f) => (float)System.Math.Floor(f);
+    public static float Max(float a, float b) => System.Math.Max(a, b);
 }
 
 public static class Time

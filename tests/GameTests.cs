@@ -13,7 +13,7 @@ public class GameTests
 
     static void Until(int turns)
     {
-        for (int frame = 0; frame < 100 && Game.gameManager.turns < turns; frame++)
+        for (int frame = 0; frame < 1000 && Game.gameManager.turns < turns; frame++)
         {
             Engine.Frame();
         }
@@ -36,6 +36,11 @@ public class GameTests
             Assert.Equal((x, y, turns, facing, -facing), (transform.position.x, transform.position.y,
                 Game.gameManager.turns, transform.eulerAngles.y, Game.player.cam.transform.localEulerAngles.y));
         }
+        Time.deltaTime = 0.001f;
+        Input.SetKey(KeyCode.W, true);
+        Until(11);
+        Time.deltaTime = 0.02f;
+        Assert.Equal(11, Game.gameManager.turns);
     }
 
     [Fact]

@@ -183,7 +183,7 @@ public class Player : MonoBehaviour
 
             Vector3 newPosition =
             Vector3.MoveTowards(rb2D.position, destination,
-                Mathf.Floor(10f * Time.deltaTime * 50f) / 50f);
+                Mathf.Max(Mathf.Floor(10f * Time.deltaTime * 50f), 1f) / 50f);
             rb2D.MovePosition(newPosition);
             sqrRemainingDistance = (transform.position - movement).sqrMagnitude;
             yield return null;
